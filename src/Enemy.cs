@@ -24,7 +24,7 @@ public class Enemy : MonoBehaviour {
 	void Start () {
 	rb= gameObject.GetComponent<Rigidbody2D>();	
 	anim = gameObject.GetComponent<Animator>();
-	fp = GetComponent<Transform>();
+	if (fp == null) fp = GetComponent<Transform>();
 	anim.SetBool("IsDead", false);
 	target= FindObjectOfType<Movement>().transform;
 	
@@ -35,8 +35,7 @@ public class Enemy : MonoBehaviour {
 	void Update () {
 	FollowPlayer();
 	
-	// dirX+dirY is -2, 0 or 2, so diagonal moves into opposite quadrants read as zero speed.
-	anim.SetFloat("Speed", dirX+dirY);
+	anim.SetFloat("Speed", Mathf.Abs(moveDir.x)+Mathf.Abs(moveDir.y));
 	// timeToFire starts at zero, so the first shot fires on the first frame.
 	if (timeToFire < Time.time)
 		{
@@ -60,9 +59,7 @@ public class Enemy : MonoBehaviour {
 		moveDir =(target.transform.position-transform.position).normalized;
 			rb.velocity =new Vector2(moveDir.x, moveDir.y)*speed;
 			
-			// Facing follows the player's world position against -1, not the direction toward the
-			// player.
-			if (target.transform.position.x <= -1)
+			if (target.transform.position.x <= transform.position.x)
 				{
 			     	dirX = -1;
 				}else

@@ -20,7 +20,7 @@ public class Movement : MonoBehaviour {
 	void Start () {
 	rb= gameObject.GetComponent<Rigidbody2D>();	
 	anim = gameObject.GetComponent<Animator>();
-	fp = GetComponent<Transform>();
+	if (fp == null) fp = GetComponent<Transform>();
 	anim.SetBool("IsDead", false);
 	}
 	

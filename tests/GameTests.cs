@@ -63,23 +63,29 @@ public class GameTests
 	[Fact]
 	public void SpaceFiresOneBulletAlongTheFacing()
 	{
+		var fp = new GameObject();
+		Place(fp, -3.5f, 0);
+		player.GetComponent<Movement>().fp = fp.transform;
 		Frames(" ", 2);
-		AssertAt(-3.91f, 0, Assert.Single(Tagged("Bullet")));
+		AssertAt(-3.41f, 0, Assert.Single(Tagged("Bullet")));
 		// It meets the enemy's first bullet before it could reach the enemy.
 		Frames("", 45);
 		Assert.Empty(Tagged("Bullet"));
 		Assert.Equal("0 0", Scores);
 		Frames("a ", 1);
 		Frames("", 1);
-		AssertAt(-4.09f, 0, Assert.Single(Tagged("Bullet")));
+		AssertAt(-3.59f, 0, Assert.Single(Tagged("Bullet")));
 	}
 
 	[Fact]
 	public void TheEnemyChasesThePlayerAndFiresEveryFireRate()
 	{
+		var fp = new GameObject();
+		Place(fp, 3, 1);
+		enemy.GetComponent<Enemy>().fp = fp.transform;
 		Place(player, 1, -4);
 		Frames("", 1);
-		Assert.Single(Tagged("BulletE"));
+		AssertAt(3, 1, Assert.Single(Tagged("BulletE")));
 		Frames("", 10);
 		AssertAt(4 - 0.48f, -0.64f, enemy);
 		Frames("", 14);
@@ -91,22 +97,22 @@ public class GameTests
 	[Fact]
 	public void HitsScoreAndPutTheHitSideBack()
 	{
-		// The enemy faces right while the player stands right of x = -1, so its bullets fly away.
+		// The enemy's bullets fly along its own y, so they pass the player.
 		Place(player, 0, 0);
-		Place(enemy, 3, 0);
+		Place(enemy, 3, 1.5f);
 		Frames(" ", 1);
 		Until(() => gm.score1.text == "1");
 		Assert.Equal("1 0", Scores);
 		AssertAt(4, 0, enemy);
 
 		Load();
-		Place(player, -2, 0);
-		Until(() => gm.score2.text == "1");
+		Place(player, 0, 0);
+		Until(() => gm.score2.text == "1", 40);
 		Assert.Equal("0 1", Scores);
 		AssertAt(-4, 0, player);
 
 		Load();
-		Place(player, 2, 0);
+		Place(player, 3, -2);
 		Frames("", 20);
 		Assert.True((player.transform.position - enemy.transform.position).magnitude < 1);
 		Assert.Equal("0 0", Scores);
