@@ -57,7 +57,7 @@ public class Enemy : MonoBehaviour {
 		// Normalizing keeps chase speed equal to speed at any distance; if both positions coincide
 		// the direction is zero and the enemy stops.
 		moveDir =(target.transform.position-transform.position).normalized;
-			rb.velocity =new Vector2(moveDir.x, moveDir.y)*speed;
+			rb.velocity =moveDir*speed;
 			
 			if (target.transform.position.x <= transform.position.x)
 				{
@@ -87,7 +87,7 @@ public class Enemy : MonoBehaviour {
 	{
 		// Bullets fly along transform.right, so facing left needs a 180 degree turn.
 		float rotZ = isFlip ? 0.0f: 180.0f;
-		GameObject bul =Instantiate(bullet, fp.position, Quaternion.Euler(new Vector3(0,0,rotZ)));
+		Instantiate(bullet, fp.position, Quaternion.Euler(new Vector3(0,0,rotZ)));
 		
 
 	}

@@ -27,7 +27,7 @@ public class GameManager : MonoBehaviour {
 		// ends.
 		Time.timeScale =0;
 	}
-	timer -=1*Time.deltaTime;
+	timer -=Time.deltaTime;
 	// Rounded, so 0.4 seconds left already shows 0.
 	sec = Mathf.RoundToInt(timer);
 	time.text= sec.ToString();
@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour {
 				{
 				}
 				else{
-				GameObject cact =Instantiate(cactus, ps, Quaternion.identity);
+				Instantiate(cactus, ps, Quaternion.identity);
 				flag = true;
 
 				}

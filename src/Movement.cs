@@ -55,7 +55,7 @@ public class Movement : MonoBehaviour {
 	void Attack()
 	{
 		float rotZ = isFlip ? 0.0f: 180.0f;
-		GameObject bul =Instantiate(bullet, fp.position, Quaternion.Euler(new Vector3(0,0,rotZ)));
+		Instantiate(bullet, fp.position, Quaternion.Euler(new Vector3(0,0,rotZ)));
 		
 
 	}
