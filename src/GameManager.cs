@@ -39,8 +39,8 @@ public class GameManager : MonoBehaviour {
 	
 	public  void Reset()
 	{
-		bool flag =false;
-		while(flag==false)
+		bool spawned =false;
+		while(spawned==false)
 			{
 				// Keeps retrying until a spot at least 3 units from the manager is found; the
 				// range must allow one or this never returns.
@@ -50,7 +50,7 @@ public class GameManager : MonoBehaviour {
 				}
 				else{
 				Instantiate(cactus, ps, Quaternion.identity);
-				flag = true;
+				spawned = true;
 
 				}
 			}
